@@ -1,0 +1,97 @@
+using System;
+
+using ProteinInsightInterface;
+using std;
+
+[Serializable]
+partial class CDotNetAtom : IAtom
+{
+	/// <summary>
+	/// Stays null when built from a chain, so ParentResidue can return null for atoms not owned by
+	/// a residue.
+	/// </summary>
+	CDotNetResidue m_pResidue;
+	CDotNetChain m_pChain;
+	CDotNetPDB m_pPDB;
+
+	unsafe CAtomInst* m_pAtomInst;
+
+	public unsafe CDotNetAtom(CAtomInst* pAtom, CDotNetChain pChain)
+	{
+		m_pAtomInst = pAtom;
+		m_pResidue = null;
+		m_pChain = pChain;
+		// The PDB is taken from the chain, so the chain's parent must already be set when this
+		// runs.
+		m_pPDB = (CDotNetPDB)pChain.ParentPDB;
+	}
+	public unsafe CDotNetAtom(CAtomInst* pAtom, CDotNetResidue pResidue)
+	{
+		m_pAtomInst = pAtom;
+		m_pResidue = pResidue;
+		// A null residue leaves both chain and PDB null, so every parent property of this atom
+		// returns null.
+		if(pResidue != null)
+		{
+			m_pChain = (CDotNetChain)pResidue.ParentChain;
+			m_pPDB = (CDotNetPDB)pResidue.ParentPDB;
+		}
+		else
+		{
+			m_pChain = null;
+			m_pPDB = null;
+		}
+	}
+	public override void Init(){}
+
+	override public unsafe String ResidueName
+	{
+		get
+		{
+			string strTmp;
+
+			strTmp = new string(getChar( m_pAtomInst->m_pResidueInfo->name.data ));
+			return strTmp;
+		}
+	}
+	override public IResidue ParentResidue
+	{
+		get
+		{
+			return m_pResidue;
+		}
+	}
+	override public IChain ParentChain
+	{
+		get
+		{
+			return m_pChain;
+		}
+	}
+	override public IPDB ParentPDB
+	{
+		get
+		{
+			return m_pPDB;
+		}
+	}
+	override public unsafe bool Select
+	{
+		get
+		{
+			// The renderer is fetched before the native flag is read, and its result is not used
+			// here.
+			GetProteinVistaRenderer();
+			return Convert.ToBoolean(m_pAtomInst->m_selected);
+		}
+		set
+		{
+			// The second argument to SetSelect is always true from this setter.
+			this.SetSelect(value, true);
+		}
+	}
+	public unsafe CAtomInst* GetUnManagedAtom()
+	{
+		return m_pAtomInst;
+	}
+}

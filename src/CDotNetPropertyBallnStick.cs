@@ -1,0 +1,19 @@
+using System;
+
+using ProteinInsightInterface;
+using std;
+
+[Serializable]
+class CDotNetPropertyBallnStick : IPropertyBallnStick
+{
+	/// <summary>
+	/// Native display block for this selection; not freed here.
+	/// </summary>
+	unsafe public CSelectionDisplay* m_pSelectionDisplay;
+
+	unsafe public CDotNetPropertyBallnStick(CSelectionDisplay* pSelectionDisplay)
+	{
+		m_pSelectionDisplay = pSelectionDisplay;
+	}
+	public override void Init() { }
+}

@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using Microsoft.DirectX;
+using System;
+
+using ProteinInsightInterface;
+using std;
+
+[Serializable]
+partial class CDotNetResidue : IResidue
+{
+	/// <summary>
+	/// Holds the atoms belonging to this residue; the getter below hands out this same list, not a
+	/// copy.
+	/// </summary>
+	List<IAtom> m_arrayAtoms;
+	/// <summary>
+	/// Fixed slots N, Ca, Cb, C and O in indexes 0 to 4; a slot may be null, for example Cb in a
+	/// residue that has none.
+	/// </summary>
+	CDotNetAtom[] m_arrayAtomSpecial;
+	unsafe CResidueInst* m_pResidueInst;
+
+	CDotNetChain m_pChain;
+	CDotNetPDB m_pPDB;
+
+	public unsafe CDotNetResidue(CResidueInst* pResidueInst, CDotNetChain pChain)
+	{
+		m_pResidueInst = pResidueInst;
+		m_pChain = pChain;
+		// Needs the chain's ParentPDB to be set already, or this residue gets a null PDB.
+		m_pPDB = (CDotNetPDB)pChain.ParentPDB;
+	}
+	override public unsafe String NameOneChar
+	{
+		get
+		{
+			return new string( getChar( m_pResidueInst->m_pResidueInfo->oneChar.data ) );
+		}
+	}
+	override public IAtom AtomN
+	{
+		get
+		{
+			return (IAtom)m_arrayAtomSpecial[0];
+		}
+	}
+	override public IAtom AtomCa
+	{
+		get
+		{
+			return (IAtom)m_arrayAtomSpecial[1];
+		}
+	}
+	override public IAtom AtomCb
+	{
+		get
+		{
+			return (IAtom)m_arrayAtomSpecial[2];
+		}
+	}
+	override public IAtom AtomC
+	{
+		get
+		{
+			return (IAtom)m_arrayAtomSpecial[3];
+		}
+	}
+	override public IAtom AtomO
+	{
+		get
+		{
+			return (IAtom)m_arrayAtomSpecial[4];
+		}
+	}
+	override public IChain ParentChain
+	{
+		get
+		{
+			return (IChain)m_pChain;
+		}
+	}
+	override public IPDB ParentPDB
+	{
+		get
+		{
+			return (IPDB)m_pPDB;
+		}
+	}
+	override public List<IAtom> Atoms
+	{
+		get
+		{
+			return m_arrayAtoms;
+		}
+	}
+	override public unsafe bool Select
+	{
+		get
+		{
+			// The renderer is fetched before the native flag is read; its result is not used.
+			GetProteinVistaRenderer();
+			return Convert.ToBoolean(m_pResidueInst->m_selected);
+		}
+		set
+		{
+			this.SetSelect(value, true);
+		}
+	}
+	public unsafe CResidueInst* GetUnManagedResidue()
+	{
+		return m_pResidueInst;
+	}
+}
