@@ -2,6 +2,7 @@ using System;
 
 using ProteinInsightInterface;
 using std;
+using static Module1;
 
 [Serializable]
 partial class CDotNetAtom : IAtom
@@ -43,6 +44,14 @@ partial class CDotNetAtom : IAtom
 		}
 	}
 	public override void Init(){}
+
+	override public unsafe String Name
+	{
+		get
+		{
+			return new string(getChar(m_pAtomInst->m_pAtomInfo->name.data));
+		}
+	}
 
 	override public unsafe String ResidueName
 	{
@@ -89,6 +98,15 @@ partial class CDotNetAtom : IAtom
 			// The second argument to SetSelect is always true from this setter.
 			this.SetSelect(value, true);
 		}
+	}
+	/// <summary>
+	/// bNeedUpdate false leaves the redraw to a later UpdateSelect.
+	/// </summary>
+	override public unsafe void SetSelect(bool select, bool bNeedUpdate)
+	{
+		m_pAtomInst->SetSelect(select);
+		if (bNeedUpdate)
+			m_pPDB.UpdateSelect();
 	}
 	public unsafe CAtomInst* GetUnManagedAtom()
 	{

@@ -3,6 +3,7 @@ using System;
 
 using ProteinInsightInterface;
 using std;
+using static Module1;
 
 [Serializable]
 unsafe partial class CDotNetChain : IChain
@@ -25,6 +26,35 @@ unsafe partial class CDotNetChain : IChain
 		m_pChainInst = pChain;
 		m_pModel = pModel;
 		m_pPDB = (CDotNetPDB)pModel.ParentPDB;
+	}
+	/// <summary>
+	/// Builds the residues, then takes their atoms in order; HETATM atoms get no residue.
+	/// </summary>
+	public override unsafe void Init()
+	{
+		m_arrayResidues = new List<IResidue>();
+		m_arrayAtoms = new List<IAtom>();
+		m_arrayHETAtoms = new List<IAtom>();
+		for (int i = 0; i < m_pChainInst->m_nResidue; ++i)
+		{
+			CDotNetResidue pResidue = new CDotNetResidue(&m_pChainInst->m_pResidues[i], this);
+			pResidue.Init();
+			m_arrayResidues.Add(pResidue);
+			m_arrayAtoms.AddRange(pResidue.Atoms);
+		}
+		for (int i = 0; i < m_pChainInst->m_nHETAtom; ++i)
+		{
+			CDotNetAtom pAtom = new CDotNetAtom(&m_pChainInst->m_pHETAtoms[i], this);
+			pAtom.Init();
+			m_arrayHETAtoms.Add(pAtom);
+		}
+	}
+	public override unsafe char ID
+	{
+		get
+		{
+			return (char)m_pChainInst->m_pChainInfo->m_chainID;
+		}
 	}
 	public override unsafe string PDBID
 	{
@@ -143,6 +173,12 @@ unsafe partial class CDotNetChain : IChain
 		{
 			SetSelect(value, true);
 		}
+	}
+	override public unsafe void SetSelect(bool select, bool bNeedUpdate)
+	{
+		m_pChainInst->SetSelect(select);
+		if (bNeedUpdate)
+			m_pPDB.UpdateSelect();
 	}
 
 }

@@ -2,6 +2,7 @@ using System;
 
 using ProteinInsightInterface;
 using std;
+using static Module1;
 
 [Serializable]
 class CDotNetLight : ILight

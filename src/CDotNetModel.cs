@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 
 using ProteinInsightInterface;
 using std;
+using static Module1;
 
 [Serializable]
 partial class CDotNetModel : IModel
@@ -18,6 +19,26 @@ partial class CDotNetModel : IModel
 	{
 		m_pModelInst = pModel;
 		m_pPDB = pdb;
+	}
+	override public unsafe void Init()
+	{
+		m_arrayListChains = new List<IChain>();
+		for (int i = 0; i < m_pModelInst->m_nChain; ++i)
+		{
+			CDotNetChain pChain = new CDotNetChain(&m_pModelInst->m_pChains[i], this);
+			pChain.Init();
+			m_arrayListChains.Add(pChain);
+		}
+	}
+	/// <summary>
+	/// The MODEL serial of the file, 1 when it has no MODEL records.
+	/// </summary>
+	override public unsafe int Num
+	{
+		get
+		{
+			return m_pModelInst->m_num;
+		}
 	}
 	override public IPDB ParentPDB
 	{
@@ -81,6 +102,12 @@ partial class CDotNetModel : IModel
 		{
 			SetSelect(value, true);
 		}
+	}
+	override public unsafe void SetSelect(bool select, bool bNeedUpdate)
+	{
+		m_pModelInst->SetSelect(select);
+		if (bNeedUpdate)
+			m_pPDB.UpdateSelect();
 	}
 
 }

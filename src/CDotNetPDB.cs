@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 
 using ProteinInsightInterface;
 using std;
+using static Module1;
 
 [Serializable]
 partial class CDotNetPDB : IPDB
@@ -30,6 +31,33 @@ partial class CDotNetPDB : IPDB
 	{
 		m_pDotNetProteinVista = proteinVista;
 		m_pPDBInst = pPDBInst;
+	}
+	/// <summary>
+	/// Chains lists the chains of every model, model by model.
+	/// </summary>
+	override public unsafe void Init()
+	{
+		m_arrayListModels = new List<IModel>();
+		m_arrayListChains = new List<IChain>();
+		for (int i = 0; i < m_pPDBInst->m_nModel; ++i)
+		{
+			CDotNetModel pModel = new CDotNetModel(&m_pPDBInst->m_pModels[i], this);
+			pModel.Init();
+			m_arrayListModels.Add(pModel);
+			m_arrayListChains.AddRange(pModel.Chains);
+		}
+	}
+	/// <summary>
+	/// Setting true makes this the view's active structure; false changes nothing.
+	/// </summary>
+	public unsafe bool Active
+	{
+		set
+		{
+			CProteinVistaRenderer* pViewRenderer = GetProteinVistaRenderer();
+			if (value && pViewRenderer != null)
+				pViewRenderer->SetActivePDB(m_pPDBInst);
+		}
 	}
 	override public unsafe string ID
 	{
@@ -109,6 +137,14 @@ partial class CDotNetPDB : IPDB
 	{ 
         Move(vec.X, vec.Y, vec.Z);
 	}
+	public unsafe void Move(float x, float y, float z)
+	{
+		this.Active = true;
+		CProteinVistaRenderer* pViewRenderer = GetProteinVistaRenderer();
+		if (pViewRenderer != null)
+			pViewRenderer->Move(x, y, z);
+		PumpMessage();
+	}
 	/// <summary>
 	/// Looks through every model, so a chain ID that appears in three models gives three entries.
 	/// IDs missing from a model are skipped.
@@ -166,6 +202,16 @@ partial class CDotNetPDB : IPDB
 		{
 			SetSelect(value, true);
 		}
+	}
+	override public unsafe void SetSelect(bool select, bool bNeedUpdate)
+	{
+		m_pPDBInst->SetSelect(select);
+		if (bNeedUpdate)
+			UpdateSelect();
+	}
+	public void UpdateSelect()
+	{
+		m_pDotNetProteinVista.UpdateSelect();
 	}
 	public unsafe CPDBInst* GetPDB()
 	{

@@ -4,6 +4,7 @@ using System;
 
 using ProteinInsightInterface;
 using std;
+using static Module1;
 
 [Serializable]
 partial class CDotNetResidue : IResidue
@@ -29,6 +30,39 @@ partial class CDotNetResidue : IResidue
 		m_pChain = pChain;
 		// Needs the chain's ParentPDB to be set already, or this residue gets a null PDB.
 		m_pPDB = (CDotNetPDB)pChain.ParentPDB;
+	}
+	/// <summary>
+	/// Builds the atoms and fills the N, Ca, Cb, C and O slots by atom name.
+	/// </summary>
+	override public unsafe void Init()
+	{
+		m_arrayAtoms = new List<IAtom>();
+		m_arrayAtomSpecial = new CDotNetAtom[5];
+		for (int i = 0; i < m_pResidueInst->m_nAtom; ++i)
+		{
+			CDotNetAtom pAtom = new CDotNetAtom(&m_pResidueInst->m_pAtoms[i], this);
+			pAtom.Init();
+			m_arrayAtoms.Add(pAtom);
+			int iSpecial = Array.IndexOf(s_atomSpecialNames, pAtom.Name);
+			if (iSpecial >= 0 && m_arrayAtomSpecial[iSpecial] == null)
+				m_arrayAtomSpecial[iSpecial] = pAtom;
+		}
+	}
+	static readonly string[] s_atomSpecialNames = { "N", "CA", "CB", "C", "O" };
+
+	override public unsafe String Name
+	{
+		get
+		{
+			return new string(getChar(m_pResidueInst->m_pResidueInfo->name.data));
+		}
+	}
+	override public unsafe IResidue.ISSType SSType
+	{
+		get
+		{
+			return (IResidue.ISSType)m_pResidueInst->m_SSType;
+		}
 	}
 	override public unsafe String NameOneChar
 	{
@@ -105,6 +139,12 @@ partial class CDotNetResidue : IResidue
 		{
 			this.SetSelect(value, true);
 		}
+	}
+	override public unsafe void SetSelect(bool select, bool bNeedUpdate)
+	{
+		m_pResidueInst->SetSelect(select);
+		if (bNeedUpdate)
+			m_pPDB.UpdateSelect();
 	}
 	public unsafe CResidueInst* GetUnManagedResidue()
 	{

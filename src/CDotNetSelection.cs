@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.DirectX;
 
 using ProteinInsightInterface;
 using std;
+using static Module1;
 
 [Serializable]
 unsafe partial class CDotNetSelection : IVP
@@ -40,6 +42,36 @@ unsafe partial class CDotNetSelection : IVP
 		m_bSelectionUsed = false;
 	}
 
+	/// <summary>
+	/// Every property object shares the native display; Atoms holds the structures' own atom
+	/// wrappers, in the display's order.
+	/// </summary>
+	override public unsafe void Init()
+	{
+		m_property = new CDotNetProperty(m_pSelectionDisplay);
+		m_property.Init();
+		m_propertyWireframe = new CDotNetPropertyWireframe(m_pSelectionDisplay);
+		m_propertyWireframe.Init();
+		m_propertyStick = new CDotNetPropertyStick(m_pSelectionDisplay);
+		m_propertyStick.Init();
+		m_propertySpaceFill = new CDotNetPropertySpaceFill(m_pSelectionDisplay);
+		m_propertySpaceFill.Init();
+		m_propertyBallnStick = new CDotNetPropertyBallnStick(m_pSelectionDisplay);
+		m_propertyBallnStick.Init();
+		m_propertyRibbon = new CDotNetPropertyRibbon(m_pSelectionDisplay);
+		m_propertyRibbon.Init();
+		m_propertySurface = new CDotNetPropertySurface(m_pSelectionDisplay);
+		m_propertySurface.Init();
+
+		Dictionary<IntPtr, IAtom> mapAtoms = new Dictionary<IntPtr, IAtom>();
+		foreach (IPDB itPDB in m_pDotNetProteinVista.PDBs)
+			foreach (IChain itChain in itPDB.Chains)
+				foreach (IAtom itAtom in itChain.Atoms.Concat(itChain.HETAtoms))
+					mapAtoms[(IntPtr)((CDotNetAtom)itAtom).GetUnManagedAtom()] = itAtom;
+		m_arrayAtoms = new List<IAtom>();
+		for (int i = 0; i < m_pSelectionDisplay->m_nAtom; ++i)
+			m_arrayAtoms.Add(mapAtoms[(IntPtr)m_pSelectionDisplay->m_ppAtoms[i]]);
+	}
 	override public IProperty Property
 	{
 		get
@@ -111,6 +143,12 @@ unsafe partial class CDotNetSelection : IVP
 		{
 			return Convert.ToBoolean(m_pSelectionDisplay->m_selected);
 		}
+		set
+		{
+			CProteinVistaRenderer* pViewRenderer = GetProteinVistaRenderer();
+			if (pViewRenderer != null)
+				pViewRenderer->SelectSelection(m_pSelectionDisplay, value);
+		}
 	}
 	override public unsafe float SizeRadius
 	{
@@ -135,6 +173,14 @@ unsafe partial class CDotNetSelection : IVP
 	override public void Move(Vector3 vec)
 	{ 
         Move(vec.X, vec.Y, vec.Z);
+	}
+	public unsafe void Move(float x, float y, float z)
+	{
+		this.Select = true;
+		CProteinVistaRenderer* pViewRenderer = GetProteinVistaRenderer();
+		if (pViewRenderer != null)
+			pViewRenderer->Move(x, y, z);
+		PumpMessage();
 	}
 	override public unsafe void ViewAll(float time)
 	{

@@ -158,8 +158,8 @@ internal class CDotNetPropertyScene : ProteinInsightInterface.IPropertyScene {
     /// its LightShadows entries; building the lights first would throw.
     /// </summary>
     public virtual unsafe void Init() {
-        // Clipping is created with both arguments zero.
-        this.m_clipping = new CDotNetClipping(0, 0);
+        // Clipping is created with no selection display and index zero.
+        this.m_clipping = new CDotNetClipping(null, 0);
         this.m_camera = new CDotNetCamera();
         this.m_renderQuality = new CDotNetSceneRenderQuality();
         CDotNetGlobalShadow globalShadow = new CDotNetGlobalShadow();
@@ -170,10 +170,10 @@ internal class CDotNetPropertyScene : ProteinInsightInterface.IPropertyScene {
         this.m_ground = new CDotNetGround();
         // Exactly two lights, index 0 and 1, each paired with the shadow at the same index.
         @m_arrayLights = new ProteinInsightInterface.ILight[2];
-        CDotNetLight @pLight1 = new CDotNetLight(0, this.m_globalShadow.LightShadows[0]);
+        CDotNetLight @pLight1 = new CDotNetLight(0, (CDotNetLightShadow)this.m_globalShadow.LightShadows[0]);
         @pLight1.Init();
         @m_arrayLights[0] = @pLight1;
-        CDotNetLight pLight2 = new CDotNetLight(1, this.m_globalShadow.LightShadows[1]);
+        CDotNetLight pLight2 = new CDotNetLight(1, (CDotNetLightShadow)this.m_globalShadow.LightShadows[1]);
         pLight2.Init();
         @m_arrayLights[1] = pLight2;
     }
@@ -393,15 +393,20 @@ internal class CDotNetDirectory : ProteinInsightInterface.IDirectory {
 [System.Serializable]
 internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinInsight, System.IDisposable {
     private const uint WM_CLOSE = 0x0010;
+    private const uint WM_COMMAND = 0x0111;
+    /// <summary>
+    /// The view's display-style commands, one for each IDisplayStyle in the same order.
+    /// </summary>
+    private const uint ID_DISPLAY_WIREFRAME = 40401;
     private System.Collections.Generic.List<ProteinInsightInterface.IPDB> m_arrayPDB;
     private System.Collections.Generic.List<ProteinInsightInterface.IVP> m_arrayVP;
     private CDotNetPropertyScene m_pPropertyScene;
     private CDotNetMovie m_pMovie;
     private CDotNetUtility m_pUtilty;
     /// <summary>
-    /// Never assigned in the shown code, so Directory returns null unless it is set elsewhere.
+    /// The folders need no workspace, so Directory exists from construction.
     /// </summary>
-    private CDotNetDirectory m_directory;
+    private CDotNetDirectory m_directory = new CDotNetDirectory();
     /// <summary>
     /// The null checks always pass in a new object, so the movie and utility objects always exist
     /// from construction; the scene and lists wait for WorkspaceInit.
@@ -487,6 +492,88 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
             this.UpdateSelections();
             return this.m_arrayVP;
         }
+    }
+    
+    /// <summary>
+    /// Keeps the wrappers of the structures the renderer still has, wraps the new ones and drops
+    /// the rest; with no renderer every wrapper is dropped.
+    /// </summary>
+    public unsafe void Init() {
+        foreach (CDotNetPDB pPDB in this.m_arrayPDB) {
+            pPDB.m_bUsed = false;
+        }
+        CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
+        for (int i = 0; pRender != null && i < pRender->m_nPDB; i++) {
+            CDotNetPDB pPDB = null;
+            foreach (CDotNetPDB pOld in this.m_arrayPDB) {
+                if (pOld.GetPDB() == pRender->m_arrayPDB[i]) {
+                    pPDB = pOld;
+                }
+            }
+            if (pPDB == null) {
+                pPDB = new CDotNetPDB(pRender->m_arrayPDB[i], this);
+                pPDB.Init();
+                this.m_arrayPDB.Add(pPDB);
+            }
+            pPDB.m_bUsed = true;
+        }
+        this.m_arrayPDB.RemoveAll(pdb => !((CDotNetPDB)pdb).m_bUsed);
+    }
+    
+    /// <summary>
+    /// The same for the renderer's selection displays: a new display gets a new VP at the end.
+    /// </summary>
+    public unsafe void UpdateSelections() {
+        foreach (CDotNetSelection pSel in this.m_arrayVP) {
+            pSel.m_bSelectionUsed = false;
+        }
+        CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
+        for (int i = 0; pRender != null && i < pRender->m_nSelection; i++) {
+            CDotNetSelection pSelection = null;
+            foreach (CDotNetSelection pOld in this.m_arrayVP) {
+                if (pOld.m_pSelectionDisplay == pRender->m_arraySelection[i]) {
+                    pSelection = pOld;
+                }
+            }
+            if (pSelection == null) {
+                pSelection = new CDotNetSelection(pRender->m_arraySelection[i], this);
+                pSelection.Init();
+                this.m_arrayVP.Add(pSelection);
+            }
+            pSelection.m_bSelectionUsed = true;
+        }
+        this.m_arrayVP.RemoveAll(vp => !((CDotNetSelection)vp).m_bSelectionUsed);
+    }
+    
+    public virtual bool Open(string filename, System.Collections.Generic.List<int> loadModel, string centralVP) {
+        return this.Load(filename, loadModel, centralVP, false);
+    }
+    
+    public virtual bool AddPDB(string filename, System.Collections.Generic.List<int> loadModel, string centralVP) {
+        return this.Load(filename, loadModel, centralVP, true);
+    }
+    
+    /// <summary>
+    /// A missing file gives false; otherwise the host opens a document with the file, or adds it to
+    /// the active one, and the wrappers follow.
+    /// </summary>
+    private unsafe bool Load(string filename, System.Collections.Generic.List<int> loadModel, string centralVP, bool bAdd) {
+        if (!System.IO.File.Exists(filename)) {
+            return false;
+        }
+        if (bAdd) {
+            Module1.AddPDB((CProteinVistaView*)Module1.GetActiveView(), filename, loadModel, centralVP);
+        }
+        else {
+            Module1.OpenDocumentFile(filename, loadModel, centralVP);
+        }
+        this.Init();
+        CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
+        if (pRender != null) {
+            Module1.caw((CD3DApplication*)pRender);
+        }
+        Module1.PumpMessage();
+        return true;
     }
     
     public virtual bool Open(string filename, System.Collections.Generic.List<int> loadModel) {
@@ -729,6 +816,24 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
             Module1.cai(pRender);
         }
         return this.AddVP(displayStyle);
+    }
+    
+    /// <summary>
+    /// The view makes a display of the selected atoms in that style; null when it made none.
+    /// </summary>
+    public virtual unsafe ProteinInsightInterface.IVP AddVP(ProteinInsightInterface.IProteinInsight.IDisplayStyle displayStyle) {
+        CView* pView = Module1.GetActiveView();
+        if (pView == null) {
+            return null;
+        }
+        int nVP = this.VPs.Count;
+        Module1.SendMessageA(pView->m_hWnd, WM_COMMAND, ID_DISPLAY_WIREFRAME + (uint)displayStyle, 0);
+        Module1.PumpMessage();
+        System.Collections.Generic.List<ProteinInsightInterface.IVP> arrayVP = this.VPs;
+        if (arrayVP.Count > nVP) {
+            return arrayVP[arrayVP.Count - 1];
+        }
+        return null;
     }
     
     public virtual unsafe void Idle(float millisecond) {
