@@ -521,9 +521,13 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     }
     
     /// <summary>
-    /// The same for the renderer's selection displays: a new display gets a new VP at the end.
+    /// The same for the renderer's selection displays: a new display gets a new VP at the end. Without
+    /// a workspace there is no list to update.
     /// </summary>
     public unsafe void UpdateSelections() {
+        if (this.m_arrayVP == null) {
+            return;
+        }
         foreach (CDotNetSelection pSel in this.m_arrayVP) {
             pSel.m_bSelectionUsed = false;
         }
