@@ -229,6 +229,8 @@ public static unsafe class Host
 	/// </summary>
 	static void Update()
 	{
+		NativeMemory.Free(s_pRenderer->m_arrayPDB);
+		NativeMemory.Free(s_pRenderer->m_arraySelection);
 		s_pRenderer->m_nPDB = s_arrayPDB.Count;
 		s_pRenderer->m_arrayPDB = (CPDBInst**)Alloc<IntPtr>(s_arrayPDB.Count);
 		List<IntPtr> atoms = new List<IntPtr>();

@@ -2,6 +2,7 @@
 // work HOST.md gives it on the state that Host keeps.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 
 using ATL;
 using std;
@@ -39,9 +40,12 @@ unsafe static class Module1
 	public static void MessagePump()
 	{
 	}
+	/// <summary>
+	/// Milliseconds from a clock finer than the system tick, so a wait is never cut short.
+	/// </summary>
 	public static uint GetTickCount()
 	{
-		return (uint)Environment.TickCount;
+		return (uint)(Stopwatch.GetTimestamp() / (Stopwatch.Frequency / 1000));
 	}
 	public static void OpenDocumentFile(string filename, List<int> loadModel, string centralVP)
 	{

@@ -150,7 +150,11 @@ public class SelectionTests
 
 		Assert.True(pdb.IsBioUnit);
 		Assert.False(proteinInsight.PDBs[1].IsBioUnit);
+		IVP vp = proteinInsight.AddVP(pdb, Style.Ribbon);
+		vp.Select = true;
+		// Making the structure active leaves no VP selected.
 		pdb.ShowBioUnit();
+		Assert.False(vp.Select);
 		Assert.Contains(Host.Calls, call => call.StartsWith("SendMessageA") && call.EndsWith(" 273 40470"));
 		Assert.Equal(2, proteinInsight.PDBs.Count);
 		Assert.Same(pdb, proteinInsight.PDBs[0]);
