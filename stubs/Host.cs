@@ -170,8 +170,9 @@ public static unsafe class Host
 			List<IntPtr> atoms = CurrentAtoms();
 			if (atoms == null)
 				return;
-			s_pRenderer->m_boundingSphere.m_vCenter = Sphere(atoms).m_vCenter;
-			Aim(Sphere(atoms));
+			ViewTarget target = Sphere(atoms);
+			s_pRenderer->m_boundingSphere.m_vCenter = target.m_vCenter;
+			Aim(target);
 		}
 		else if (wParam >= ID_DISPLAY_WIREFRAME && wParam <= ID_DISPLAY_WIREFRAME + (uint)IProteinInsight.IDisplayStyle.Surface)
 			AddSelection((int)(wParam - ID_DISPLAY_WIREFRAME));
