@@ -14,7 +14,7 @@ internal class CDotNetCamera : ProteinInsightInterface.ICamera {
     public virtual unsafe Microsoft.DirectX.Vector3 Position {
         get {
             CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
-            Microsoft.DirectX.Vector3 @result;
+            Microsoft.DirectX.Vector3 result;
             if (pRender != null) {
                 Microsoft.DirectX.Vector3 position = new Microsoft.DirectX.Vector3();
                 position.X = *(float*)((byte*)pRender + 1080);
@@ -23,8 +23,8 @@ internal class CDotNetCamera : ProteinInsightInterface.ICamera {
                 return position;
             }
             else {
-                @result = new Microsoft.DirectX.Vector3(0.0f, 0.0f, 0.0f);
-                return @result;
+                result = new Microsoft.DirectX.Vector3(0.0f, 0.0f, 0.0f);
+                return result;
             }
         }
     }
@@ -49,8 +49,8 @@ internal class CDotNetCamera : ProteinInsightInterface.ICamera {
     public virtual unsafe void Animation(ProteinInsightInterface.IVP vp, float time) {
         CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
         if (pRender != null) {
-            CDotNetSelection @pSel = (@vp as CDotNetSelection);
-            if ((@pSel != null)) {
+            CDotNetSelection pSel = vp as CDotNetSelection;
+            if (pSel != null) {
                 Module1.caa(pRender, (std.ViewTarget*)((byte*)pSel.m_pSelectionDisplay + 64), time);
             }
         }
@@ -143,7 +143,7 @@ internal class CDotNetGround : ProteinInsightInterface.IGround {
 [System.Serializable]
 internal class CDotNetPropertyScene : ProteinInsightInterface.IPropertyScene {
     private ProteinInsightInterface.IClipping m_clipping;
-    private ProteinInsightInterface.ILight[] @m_arrayLights;
+    private ProteinInsightInterface.ILight[] m_arrayLights;
     private ProteinInsightInterface.ICamera m_camera;
     private ProteinInsightInterface.IRenderQuality m_renderQuality;
     private ProteinInsightInterface.IFog m_fog;
@@ -169,13 +169,13 @@ internal class CDotNetPropertyScene : ProteinInsightInterface.IPropertyScene {
         this.m_background = new CDotNetBackground();
         this.m_ground = new CDotNetGround();
         // Exactly two lights, index 0 and 1, each paired with the shadow at the same index.
-        @m_arrayLights = new ProteinInsightInterface.ILight[2];
-        CDotNetLight @pLight1 = new CDotNetLight(0, (CDotNetLightShadow)this.m_globalShadow.LightShadows[0]);
-        @pLight1.Init();
-        @m_arrayLights[0] = @pLight1;
+        m_arrayLights = new ProteinInsightInterface.ILight[2];
+        CDotNetLight pLight1 = new CDotNetLight(0, (CDotNetLightShadow)this.m_globalShadow.LightShadows[0]);
+        pLight1.Init();
+        m_arrayLights[0] = pLight1;
         CDotNetLight pLight2 = new CDotNetLight(1, (CDotNetLightShadow)this.m_globalShadow.LightShadows[1]);
         pLight2.Init();
-        @m_arrayLights[1] = pLight2;
+        m_arrayLights[1] = pLight2;
     }
     
     public virtual ProteinInsightInterface.IClipping Clipping {
@@ -186,7 +186,7 @@ internal class CDotNetPropertyScene : ProteinInsightInterface.IPropertyScene {
     
     public virtual ProteinInsightInterface.ILight[] Lights {
         get {
-            return @m_arrayLights;
+            return m_arrayLights;
         }
     }
     
@@ -402,7 +402,7 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     private System.Collections.Generic.List<ProteinInsightInterface.IVP> m_arrayVP;
     private CDotNetPropertyScene m_pPropertyScene;
     private CDotNetMovie m_pMovie;
-    private CDotNetUtility m_pUtilty;
+    private CDotNetUtility m_pUtility;
     /// <summary>
     /// The folders need no workspace, so Directory exists from construction.
     /// </summary>
@@ -412,14 +412,14 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     /// from construction; the scene and lists wait for WorkspaceInit.
     /// </summary>
     public CDotNetProteinInsight() {
-        if ((this.m_pMovie == null)) {
+        if (this.m_pMovie == null) {
             CDotNetMovie pMovie = new CDotNetMovie();
             this.m_pMovie = pMovie;
             pMovie.Init();
         }
-        if ((this.m_pUtilty == null)) {
+        if (this.m_pUtility == null) {
             CDotNetUtility pUtility = new CDotNetUtility();
-            this.m_pUtilty = pUtility;
+            this.m_pUtility = pUtility;
             pUtility.Init();
         }
     }
@@ -432,7 +432,7 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
         // and utility objects, so the two groups are collected separately.
         System.GC.Collect();
         this.m_pMovie = null;
-        this.m_pUtilty = null;
+        this.m_pUtility = null;
         System.GC.Collect();
     }
     
@@ -442,7 +442,7 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
         this.m_arrayPDB = null;
         System.GC.Collect();
         this.m_pMovie = null;
-        this.m_pUtilty = null;
+        this.m_pUtility = null;
         System.GC.Collect();
     }
     
@@ -454,15 +454,15 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
         // These checks always pass because the fields were set to null just above; the result is a
         // fresh list, scene and PDB list on every call, and old VP and PDB wrappers held by
         // scripts are no longer listed.
-        if ((this.m_arrayVP == null)) {
+        if (this.m_arrayVP == null) {
             this.m_arrayVP = new System.Collections.Generic.List<ProteinInsightInterface.IVP>();
         }
-        if ((this.m_pPropertyScene == null)) {
+        if (this.m_pPropertyScene == null) {
             CDotNetPropertyScene pPropertyScene = new CDotNetPropertyScene();
             this.m_pPropertyScene = pPropertyScene;
             pPropertyScene.Init();
         }
-        if ((this.m_arrayPDB == null)) {
+        if (this.m_arrayPDB == null) {
             this.m_arrayPDB = new System.Collections.Generic.List<ProteinInsightInterface.IPDB>();
         }
         // Init runs last, after the lists and scene exist, since it fills them.
@@ -581,25 +581,25 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     }
     
     public virtual bool Open(string filename, System.Collections.Generic.List<int> loadModel) {
-        string @centralVP = "";
-        return this.Open(filename, loadModel, @centralVP);
+        string centralVP = "";
+        return this.Open(filename, loadModel, centralVP);
     }
     
     public virtual bool Open(string filename) {
-        string @centralVP = "";
-        System.Collections.Generic.List<int> @loadModel = new System.Collections.Generic.List<int>();
-        return this.Open(filename, @loadModel, @centralVP);
+        string centralVP = "";
+        System.Collections.Generic.List<int> loadModel = new System.Collections.Generic.List<int>();
+        return this.Open(filename, loadModel, centralVP);
     }
     
     public virtual bool AddPDB(string filename, System.Collections.Generic.List<int> loadModel) {
-        string @centralVP = "";
-        return this.AddPDB(filename, loadModel, @centralVP);
+        string centralVP = "";
+        return this.AddPDB(filename, loadModel, centralVP);
     }
     
     public virtual bool AddPDB(string filename) {
-        string @centralVP = "";
-        System.Collections.Generic.List<int> @loadModel = new System.Collections.Generic.List<int>();
-        return this.AddPDB(filename, @loadModel, @centralVP);
+        string centralVP = "";
+        System.Collections.Generic.List<int> loadModel = new System.Collections.Generic.List<int>();
+        return this.AddPDB(filename, loadModel, centralVP);
     }
     
     /// <summary>
@@ -658,7 +658,7 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     /// UpdateSelect.
     /// </summary>
     public virtual void SetSelect(bool select, bool bNeedUpdate) {
-        bool @bUpdateSelect = true;
+        bool bUpdateSelect = true;
         // Throws if called before WorkspaceInit, because the PDB list is null until then and after
         // WorkspaceDestroy.
         System.Collections.Generic.List<ProteinInsightInterface.IPDB>.Enumerator pdbEnumerator = this.m_arrayPDB.GetEnumerator();
@@ -669,7 +669,7 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
         }
         // The update runs only when the caller passes true; each PDB is told not to update itself,
         // so the renderer refreshes once rather than once per PDB.
-        if ((@bUpdateSelect == bNeedUpdate)) {
+        if (bUpdateSelect == bNeedUpdate) {
             this.UpdateSelect();
         }
     }
@@ -843,7 +843,7 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     public virtual unsafe void Idle(float millisecond) {
         // The renderer is asked to redraw and the message queue is pumped before waiting, so the
         // frame is on screen when the idle period starts.
-        uint @tickStrart = Module1.GetTickCount();
+        uint tickStart = Module1.GetTickCount();
         CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
         if (pRender != null) {
             Module1.caw((CD3DApplication*)pRender);
@@ -853,7 +853,7 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
         // The elapsed time is an unsigned tick difference, so a GetTickCount wraparound during the
         // wait still gives a small positive count; a zero or negative millisecond value exits
         // after the two pumps above.
-        while ((float)(Module1.GetTickCount() - @tickStrart) <= millisecond) {
+        while ((float)(Module1.GetTickCount() - tickStart) <= millisecond) {
             Module1.PumpMessage();
         }
     }
@@ -872,7 +872,7 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     
     public virtual ProteinInsightInterface.IUtility Utility {
         get {
-            return this.m_pUtilty;
+            return this.m_pUtility;
         }
     }
     
@@ -883,14 +883,14 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     public virtual unsafe Microsoft.DirectX.Vector3 Center {
         get {
             CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
-            Microsoft.DirectX.Vector3 @result;
+            Microsoft.DirectX.Vector3 result;
             if (pRender != null) {
                 Microsoft.DirectX.Vector3 center = new Microsoft.DirectX.Vector3(*(float*)((byte*)pRender + 1128), *(float*)((byte*)pRender + 1132), *(float*)((byte*)pRender + 1136));
                 return center;
             }
             else {
-                @result = new Microsoft.DirectX.Vector3(0.0f, 0.0f, 0.0f);
-                return @result;
+                result = new Microsoft.DirectX.Vector3(0.0f, 0.0f, 0.0f);
+                return result;
             }
         }
     }
@@ -912,20 +912,20 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     public virtual unsafe void ViewAll(ProteinInsightInterface.IProteinInsight.IViewAllOption option) {
         CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
         if (pRender != null) {
-            if ((((int)(@option) & 1) != 0)) {
+            if (((int)(option) & 1) != 0) {
                 Module1.bzv(pRender);
             }
-            if ((((int)(@option) & 2) != 0)) {
+            if (((int)(option) & 2) != 0) {
                 // Bit 2 runs the same call for index 0 and index 1, matching the two lights built
                 // in the scene.
                 Module1.bzw(pRender, 0);
                 Module1.bzw(pRender, 1);
             }
-            if ((((int)(@option) & 4) != 0)) {
+            if (((int)(option) & 4) != 0) {
                 // Bit 4 calls the same routine as ICamera.AutoSetNearFarClipPlane.
                 Module1.bzu(pRender);
             }
-            if ((((int)(@option) & 8) != 0)) {
+            if (((int)(option) & 8) != 0) {
                 Module1.bzx(pRender);
             }
         }
