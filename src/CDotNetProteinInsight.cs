@@ -906,26 +906,26 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     }
     
     /// <summary>
-    /// The option is a bit mask; flags combine, and they run in bit order 1, 2, 4, 8 whatever order
-    /// the caller set them.
+    /// The option is a bit mask; flags combine, and they run in the order camera, light, clip plane,
+    /// scene whatever order the caller set them.
     /// </summary>
     public virtual unsafe void ViewAll(ProteinInsightInterface.IProteinInsight.IViewAllOption option) {
         CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
         if (pRender != null) {
-            if (((int)(option) & 1) != 0) {
+            if ((option & ProteinInsightInterface.IProteinInsight.IViewAllOption.Camera) != 0) {
                 Module1.bzv(pRender);
             }
-            if (((int)(option) & 2) != 0) {
-                // Bit 2 runs the same call for index 0 and index 1, matching the two lights built
+            if ((option & ProteinInsightInterface.IProteinInsight.IViewAllOption.Light) != 0) {
+                // The light option runs the same call for index 0 and index 1, matching the two lights built
                 // in the scene.
                 Module1.bzw(pRender, 0);
                 Module1.bzw(pRender, 1);
             }
-            if (((int)(option) & 4) != 0) {
-                // Bit 4 calls the same routine as ICamera.AutoSetNearFarClipPlane.
+            if ((option & ProteinInsightInterface.IProteinInsight.IViewAllOption.ClipPlane) != 0) {
+                // The clip-plane option calls the same routine as ICamera.AutoSetNearFarClipPlane.
                 Module1.bzu(pRender);
             }
-            if (((int)(option) & 8) != 0) {
+            if ((option & ProteinInsightInterface.IProteinInsight.IViewAllOption.Scene) != 0) {
                 Module1.bzx(pRender);
             }
         }
