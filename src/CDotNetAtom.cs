@@ -57,10 +57,7 @@ partial class CDotNetAtom : IAtom
 	{
 		get
 		{
-			string strTmp;
-
-			strTmp = new string(getChar( m_pAtomInst->m_pResidueInfo->name.data ));
-			return strTmp;
+			return new string(getChar( m_pAtomInst->m_pResidueInfo->name.data ));
 		}
 	}
 	override public IResidue ParentResidue
@@ -88,9 +85,6 @@ partial class CDotNetAtom : IAtom
 	{
 		get
 		{
-			// The renderer is fetched before the native flag is read, and its result is not used
-			// here.
-			GetProteinVistaRenderer();
 			return Convert.ToBoolean(m_pAtomInst->m_selected);
 		}
 		set

@@ -67,14 +67,14 @@ unsafe partial class CDotNetChain : IChain
 	{
 		get
 		{
-			return (IPDB)m_pPDB;
+			return m_pPDB;
 		}
 	}
 	public override IModel ParentModel
 	{
 		get
 		{
-			return (IModel)m_pModel;
+			return m_pModel;
 		}
 	}
 	public override unsafe String Sequence
@@ -165,8 +165,6 @@ unsafe partial class CDotNetChain : IChain
 	{
 		get
 		{
-			// The renderer is fetched before the native flag is read; its result is not used.
-			GetProteinVistaRenderer();
 			return Convert.ToBoolean(m_pChainInst->m_selected);
 		}
 		set

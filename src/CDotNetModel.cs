@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 
 using ProteinInsightInterface;
 using std;
-using static Module1;
 
 [Serializable]
 partial class CDotNetModel : IModel
@@ -94,8 +93,6 @@ partial class CDotNetModel : IModel
 	{
 		get
 		{
-			// The renderer is fetched before the native flag is read; its result is not used.
-			GetProteinVistaRenderer();
 			return Convert.ToBoolean(m_pModelInst->m_selected);
 		}
 		set

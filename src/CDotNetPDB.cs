@@ -154,14 +154,12 @@ partial class CDotNetPDB : IPDB
 		CDotNetChain pChain;
 
 		List<IChain> arrayChains = new List<IChain>(m_arrayListModels.Count);
-		char chainIdOne;
 
 		foreach (IModel itModel in m_arrayListModels)
 		{
 			for (int i = 0; i < chainID.Length; ++i)
 			{
-                chainIdOne = chainID[i];
-				pChain = (CDotNetChain)itModel.GetChain(chainIdOne);
+				pChain = (CDotNetChain)itModel.GetChain(chainID[i]);
 				if (pChain != null)
 					arrayChains.Add(pChain);
 			}
@@ -195,7 +193,6 @@ partial class CDotNetPDB : IPDB
 	{
 		get
 		{
-			GetProteinVistaRenderer();
 			return Convert.ToBoolean(m_pPDBInst->m_selected);
 		}
 		set

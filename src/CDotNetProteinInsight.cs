@@ -14,7 +14,6 @@ internal class CDotNetCamera : ProteinInsightInterface.ICamera {
     public virtual unsafe Microsoft.DirectX.Vector3 Position {
         get {
             CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
-            Microsoft.DirectX.Vector3 result;
             if (pRender != null) {
                 Microsoft.DirectX.Vector3 position = new Microsoft.DirectX.Vector3();
                 position.X = *(float*)((byte*)pRender + 1080);
@@ -23,8 +22,7 @@ internal class CDotNetCamera : ProteinInsightInterface.ICamera {
                 return position;
             }
             else {
-                result = new Microsoft.DirectX.Vector3(0.0f, 0.0f, 0.0f);
-                return result;
+                return new Microsoft.DirectX.Vector3(0.0f, 0.0f, 0.0f);
             }
         }
     }
@@ -208,11 +206,9 @@ internal class CDotNetPropertyScene : ProteinInsightInterface.IPropertyScene {
     /// </summary>
     public virtual unsafe ProteinInsightInterface.IPropertyScene.IAntiAliasing AntiAliasing {
         get {
-            Module1.GetProteinVistaRenderer();
             return default(ProteinInsightInterface.IPropertyScene.IAntiAliasing);
         }
         set {
-            Module1.GetProteinVistaRenderer();
             CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
             if (pRender != null) {
                 Module1.caw((CD3DApplication*)pRender);
@@ -311,8 +307,7 @@ internal class CDotNetMovie : ProteinInsightInterface.IMovie {
 internal class CDotNetDirectory : ProteinInsightInterface.IDirectory {
     public virtual unsafe string PlugIn {
         get {
-            bool bUnicode = true;
-            if (Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 204) != bUnicode) {
+            if (!Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 204)) {
                 return new string(Module1.byr(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 204));
             }
             return null;
@@ -321,8 +316,7 @@ internal class CDotNetDirectory : ProteinInsightInterface.IDirectory {
     
     public virtual unsafe string PlugInPath {
         get {
-            bool bUnicode = true;
-            if (Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 184) != bUnicode) {
+            if (!Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 184)) {
                 return new string(Module1.byr(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 184));
             }
             return null;
@@ -331,8 +325,7 @@ internal class CDotNetDirectory : ProteinInsightInterface.IDirectory {
     
     public virtual unsafe string ProteinInsight {
         get {
-            bool bUnicode = true;
-            if (Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 188) != bUnicode) {
+            if (!Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 188)) {
                 return new string(Module1.byr(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 188));
             }
             return null;
@@ -341,8 +334,7 @@ internal class CDotNetDirectory : ProteinInsightInterface.IDirectory {
     
     public virtual unsafe string PDB {
         get {
-            bool bUnicode = true;
-            if (Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 212) != bUnicode) {
+            if (!Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 212)) {
                 return new string(Module1.byr(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 212));
             }
             return null;
@@ -351,8 +343,7 @@ internal class CDotNetDirectory : ProteinInsightInterface.IDirectory {
     
     public virtual unsafe string Workspace {
         get {
-            bool bUnicode = true;
-            if (Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 216) != bUnicode) {
+            if (!Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 216)) {
                 return new string(Module1.byr(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 216));
             }
             return null;
@@ -361,8 +352,7 @@ internal class CDotNetDirectory : ProteinInsightInterface.IDirectory {
     
     public virtual unsafe string Movie {
         get {
-            bool bUnicode = true;
-            if (Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 248) != bUnicode) {
+            if (!Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 248)) {
                 return new string(Module1.byr(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 248));
             }
             return null;
@@ -371,8 +361,7 @@ internal class CDotNetDirectory : ProteinInsightInterface.IDirectory {
     
     public virtual unsafe string ScreenShot {
         get {
-            bool bUnicode = true;
-            if (Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 260) != bUnicode) {
+            if (!Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 260)) {
                 return new string(Module1.byr(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 260));
             }
             return null;
@@ -381,8 +370,7 @@ internal class CDotNetDirectory : ProteinInsightInterface.IDirectory {
     
     public virtual unsafe string PovRay {
         get {
-            bool bUnicode = true;
-            if (Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 256) != bUnicode) {
+            if (!Module1.bzh(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 256)) {
                 return new string(Module1.byr(*(int*)((byte*)Module1.AfxGetModuleState() + 4) + 256));
             }
             return null;
@@ -581,25 +569,19 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     }
     
     public virtual bool Open(string filename, System.Collections.Generic.List<int> loadModel) {
-        string centralVP = "";
-        return this.Open(filename, loadModel, centralVP);
+        return this.Open(filename, loadModel, "");
     }
     
     public virtual bool Open(string filename) {
-        string centralVP = "";
-        System.Collections.Generic.List<int> loadModel = new System.Collections.Generic.List<int>();
-        return this.Open(filename, loadModel, centralVP);
+        return this.Open(filename, new System.Collections.Generic.List<int>(), "");
     }
     
     public virtual bool AddPDB(string filename, System.Collections.Generic.List<int> loadModel) {
-        string centralVP = "";
-        return this.AddPDB(filename, loadModel, centralVP);
+        return this.AddPDB(filename, loadModel, "");
     }
     
     public virtual bool AddPDB(string filename) {
-        string centralVP = "";
-        System.Collections.Generic.List<int> loadModel = new System.Collections.Generic.List<int>();
-        return this.AddPDB(filename, loadModel, centralVP);
+        return this.AddPDB(filename, new System.Collections.Generic.List<int>(), "");
     }
     
     /// <summary>
@@ -658,7 +640,6 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     /// UpdateSelect.
     /// </summary>
     public virtual void SetSelect(bool select, bool bNeedUpdate) {
-        bool bUpdateSelect = true;
         // Throws if called before WorkspaceInit, because the PDB list is null until then and after
         // WorkspaceDestroy.
         System.Collections.Generic.List<ProteinInsightInterface.IPDB>.Enumerator pdbEnumerator = this.m_arrayPDB.GetEnumerator();
@@ -669,7 +650,7 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
         }
         // The update runs only when the caller passes true; each PDB is told not to update itself,
         // so the renderer refreshes once rather than once per PDB.
-        if (bUpdateSelect == bNeedUpdate) {
+        if (bNeedUpdate) {
             this.UpdateSelect();
         }
     }
@@ -853,7 +834,7 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
         // The elapsed time is an unsigned tick difference, so a GetTickCount wraparound during the
         // wait still gives a small positive count; a zero or negative millisecond value exits
         // after the two pumps above.
-        while ((float)(Module1.GetTickCount() - tickStart) <= millisecond) {
+        while (Module1.GetTickCount() - tickStart <= millisecond) {
             Module1.PumpMessage();
         }
     }
@@ -883,14 +864,11 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     public virtual unsafe Microsoft.DirectX.Vector3 Center {
         get {
             CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
-            Microsoft.DirectX.Vector3 result;
             if (pRender != null) {
-                Microsoft.DirectX.Vector3 center = new Microsoft.DirectX.Vector3(*(float*)((byte*)pRender + 1128), *(float*)((byte*)pRender + 1132), *(float*)((byte*)pRender + 1136));
-                return center;
+                return new Microsoft.DirectX.Vector3(*(float*)((byte*)pRender + 1128), *(float*)((byte*)pRender + 1132), *(float*)((byte*)pRender + 1136));
             }
             else {
-                result = new Microsoft.DirectX.Vector3(0.0f, 0.0f, 0.0f);
-                return result;
+                return new Microsoft.DirectX.Vector3(0.0f, 0.0f, 0.0f);
             }
         }
     }

@@ -75,49 +75,49 @@ partial class CDotNetResidue : IResidue
 	{
 		get
 		{
-			return (IAtom)m_arrayAtomSpecial[0];
+			return m_arrayAtomSpecial[0];
 		}
 	}
 	override public IAtom AtomCa
 	{
 		get
 		{
-			return (IAtom)m_arrayAtomSpecial[1];
+			return m_arrayAtomSpecial[1];
 		}
 	}
 	override public IAtom AtomCb
 	{
 		get
 		{
-			return (IAtom)m_arrayAtomSpecial[2];
+			return m_arrayAtomSpecial[2];
 		}
 	}
 	override public IAtom AtomC
 	{
 		get
 		{
-			return (IAtom)m_arrayAtomSpecial[3];
+			return m_arrayAtomSpecial[3];
 		}
 	}
 	override public IAtom AtomO
 	{
 		get
 		{
-			return (IAtom)m_arrayAtomSpecial[4];
+			return m_arrayAtomSpecial[4];
 		}
 	}
 	override public IChain ParentChain
 	{
 		get
 		{
-			return (IChain)m_pChain;
+			return m_pChain;
 		}
 	}
 	override public IPDB ParentPDB
 	{
 		get
 		{
-			return (IPDB)m_pPDB;
+			return m_pPDB;
 		}
 	}
 	override public List<IAtom> Atoms
@@ -131,8 +131,6 @@ partial class CDotNetResidue : IResidue
 	{
 		get
 		{
-			// The renderer is fetched before the native flag is read; its result is not used.
-			GetProteinVistaRenderer();
 			return Convert.ToBoolean(m_pResidueInst->m_selected);
 		}
 		set
