@@ -642,11 +642,8 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     public virtual void SetSelect(bool select, bool bNeedUpdate) {
         // Throws if called before WorkspaceInit, because the PDB list is null until then and after
         // WorkspaceDestroy.
-        System.Collections.Generic.List<ProteinInsightInterface.IPDB>.Enumerator pdbEnumerator = this.m_arrayPDB.GetEnumerator();
-        if (pdbEnumerator.MoveNext()) {
-            do {
-                ((CDotNetPDB)pdbEnumerator.Current).SetSelect(select, false);
-            } while (pdbEnumerator.MoveNext());
+        foreach (CDotNetPDB pPDB in this.m_arrayPDB) {
+            pPDB.SetSelect(select, false);
         }
         // The update runs only when the caller passes true; each PDB is told not to update itself,
         // so the renderer refreshes once rather than once per PDB.
@@ -678,11 +675,8 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
         // from earlier selections.
         this.SetSelect(false, false);
         // An empty list leaves nothing selected, so the view is added over an empty selection.
-        System.Collections.Generic.List<ProteinInsightInterface.IAtom>.Enumerator atomEnumerator = atoms.GetEnumerator();
-        if (atomEnumerator.MoveNext()) {
-            do {
-                atomEnumerator.Current.SetSelect(true, false);
-            } while (atomEnumerator.MoveNext());
+        foreach (ProteinInsightInterface.IAtom atom in atoms) {
+            atom.SetSelect(true, false);
         }
         // The renderer is told about the new selection before the style is applied; if no renderer
         // exists, AddVP still runs with whatever selection state the items hold.
@@ -705,11 +699,8 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     
     public virtual unsafe ProteinInsightInterface.IVP AddVP(System.Collections.Generic.List<ProteinInsightInterface.IResidue> residues, ProteinInsightInterface.IProteinInsight.IDisplayStyle displayStyle) {
         this.SetSelect(false, false);
-        System.Collections.Generic.List<ProteinInsightInterface.IResidue>.Enumerator residueEnumerator = residues.GetEnumerator();
-        if (residueEnumerator.MoveNext()) {
-            do {
-                residueEnumerator.Current.SetSelect(true, false);
-            } while (residueEnumerator.MoveNext());
+        foreach (ProteinInsightInterface.IResidue residue in residues) {
+            residue.SetSelect(true, false);
         }
         CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
         if (pRender != null) {
@@ -730,11 +721,8 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     
     public virtual unsafe ProteinInsightInterface.IVP AddVP(System.Collections.Generic.List<ProteinInsightInterface.IChain> chains, ProteinInsightInterface.IProteinInsight.IDisplayStyle displayStyle) {
         this.SetSelect(false, false);
-        System.Collections.Generic.List<ProteinInsightInterface.IChain>.Enumerator chainEnumerator = chains.GetEnumerator();
-        if (chainEnumerator.MoveNext()) {
-            do {
-                chainEnumerator.Current.SetSelect(true, false);
-            } while (chainEnumerator.MoveNext());
+        foreach (ProteinInsightInterface.IChain chain in chains) {
+            chain.SetSelect(true, false);
         }
         CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
         if (pRender != null) {
@@ -755,11 +743,8 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     
     public virtual unsafe ProteinInsightInterface.IVP AddVP(System.Collections.Generic.List<ProteinInsightInterface.IModel> models, ProteinInsightInterface.IProteinInsight.IDisplayStyle displayStyle) {
         this.SetSelect(false, false);
-        System.Collections.Generic.List<ProteinInsightInterface.IModel>.Enumerator modelEnumerator = models.GetEnumerator();
-        if (modelEnumerator.MoveNext()) {
-            do {
-                modelEnumerator.Current.SetSelect(true, false);
-            } while (modelEnumerator.MoveNext());
+        foreach (ProteinInsightInterface.IModel model in models) {
+            model.SetSelect(true, false);
         }
         CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
         if (pRender != null) {
@@ -780,11 +765,8 @@ internal partial class CDotNetProteinInsight : ProteinInsightInterface.IProteinI
     
     public virtual unsafe ProteinInsightInterface.IVP AddVP(System.Collections.Generic.List<ProteinInsightInterface.IPDB> pdbs, ProteinInsightInterface.IProteinInsight.IDisplayStyle displayStyle) {
         this.SetSelect(false, false);
-        System.Collections.Generic.List<ProteinInsightInterface.IPDB>.Enumerator pdbEnumerator = pdbs.GetEnumerator();
-        if (pdbEnumerator.MoveNext()) {
-            do {
-                pdbEnumerator.Current.SetSelect(true, false);
-            } while (pdbEnumerator.MoveNext());
+        foreach (ProteinInsightInterface.IPDB pdb in pdbs) {
+            pdb.SetSelect(true, false);
         }
         CProteinVistaRenderer* pRender = Module1.GetProteinVistaRenderer();
         if (pRender != null) {
